@@ -14,11 +14,12 @@ public class Weatherconditions
     public AudioClip Sound;
 
 }
-public class Constants {
+public class GameController {
 
 /// <summary>
 /// Shared static flags, so every scene and script sees the same values.
 /// </summary>
-public static   bool Isgameover;
+public static   bool IsGameOver;
+    public static bool IsGamePaused;
     public static bool Isgamestarted=false;
 }
