@@ -39,7 +39,7 @@ public class CharactersScript : MonoBehaviour {
             pos = transform.forward * speed;
             anim["Running"].speed = 3;
         }
-        else if (Vector3.Distance(transform.position, charcterTargets[counter].transform.position) < 0.5f)
+        if (Vector3.Distance(transform.position, charcterTargets[counter].transform.position) < 0.5f)
         {
             // After the last waypoint, go back to the first so the route loops.
             if (counter == charcterTargets.Length - 1)

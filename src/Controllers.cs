@@ -179,6 +179,7 @@ public class Controllers : MonoBehaviour
     {
         yield return new WaitForSeconds(1.5f);
         _objective.gameObject.SetActive(false);
+        GameController.Isgamestarted = true;
     }
 
     /// <summary>

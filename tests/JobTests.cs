@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -84,6 +85,27 @@ public class JobTests
         Assert.True(l.objective.activeSelf);
         Level.Wait(0.1f);
         Assert.False(l.objective.activeSelf);
+    }
+
+    [Fact]
+    public void CharactersRunTheirRouteOnceTheGameStarts()
+    {
+        var l = Start(Controllers.leveltype.drive);
+        var first = l.characters.Select(c => c.transform.position).ToArray();
+        Level.Wait(1.4f);
+        Assert.Equal(first, l.characters.Select(c => c.transform.position));
+        var visits = l.characters.Select(_ => new List<int>()).ToArray();
+        for (var frame = 0; frame < 60 * 15; frame++)
+        {
+            Engine.Frame();
+            for (var c = 0; c < visits.Length; c++)
+            {
+                var near = Array.FindIndex(l.waypoints, w => Vector3.Distance(w.transform.position, l.characters[c].transform.position) < 0.5f);
+                if (near >= 0 && (visits[c].Count == 0 || visits[c][^1] != near))
+                    visits[c].Add(near);
+            }
+        }
+        Assert.All(visits, v => Assert.Equal(new[] { 0, 1, 2, 0 }, v.Take(4)));
     }
 
     [Fact]
