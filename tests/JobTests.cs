@@ -273,6 +273,8 @@ public class JobTests
         l.controllers.StartCoroutine(ads.displayunityads());
         ads.Load_Admob_Banner();
         ads.Show_Admob_Bnanner();
+        ads.Load_Admob_InterstitialAd();
+        ads.Show_Admob_InterstitialAd();
         ads.InitChatboost();
         ads.ShowChatboost();
         ads.InitializeAdsColony();
@@ -284,7 +286,7 @@ public class JobTests
         ads.Show_startApp();
         ads.Show_startApp();
         Level.Wait(0.1f);
-        Assert.Equal(new[] { "Unity Ads: video", "AdMob: banner at Bottom", "Chartboost: interstitial at Default", "AdColony: video in YOUR_ADCOLONY_ZONE_ID",
+        Assert.Equal(new[] { "Unity Ads: video", "AdMob: banner at Bottom", "AdMob: interstitial", "Chartboost: interstitial at Default", "AdColony: video in YOUR_ADCOLONY_ZONE_ID",
             "Leadbolt: inapp module", "StartApp: ad", "StartApp: ad" }, output.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
     }
 }
