@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Barrier : MonoBehaviour {
     public GameObject truck;
-    float zz;
+    float angle;
 	
 	void Start () {
 	    
@@ -13,16 +13,16 @@ public class Barrier : MonoBehaviour {
         // to 0.
         if (Vector3.Distance(transform.position, truck.transform.position) < 20)
         {
-            if (zz < 75)
+            if (angle < 75)
             {
-                zz++;
+                angle++;
             }
         }
         else
-            if (zz > 0)
+            if (angle > 0)
             {
-                zz--;
+                angle--;
             }
-        transform.localRotation = Quaternion.Euler(0.0f, 0.0f, zz);
+        transform.localRotation = Quaternion.Euler(0.0f, 0.0f, angle);
     }
 }

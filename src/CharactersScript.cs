@@ -2,10 +2,10 @@ using UnityEngine;
 
 public class CharactersScript : MonoBehaviour {
 
-    CharacterController charctercontroller;
+    CharacterController characterController;
     int counter;
     public GameObject[] charcterTargets;
-    Vector3 pos;
+    Vector3 velocity;
 
     Vector3 lookingDirection;
 
@@ -24,7 +24,7 @@ public class CharactersScript : MonoBehaviour {
     void Start ()
     {
         move = true;
-        charctercontroller = transform.GetComponent<CharacterController>();
+        characterController = transform.GetComponent<CharacterController>();
         counter = 0;
         // The Animation must be on the first child and needs a "Running" clip.
         anim = transform.GetChild(0).gameObject.GetComponent<Animation>();
@@ -36,7 +36,7 @@ public class CharactersScript : MonoBehaviour {
         if (move&&GameController.Isgamestarted)
         {
 
-            pos = transform.forward * speed;
+            velocity = transform.forward * speed;
             anim["Running"].speed = 3;
         }
         if (Vector3.Distance(transform.position, charcterTargets[counter].transform.position) < 0.5f)
@@ -53,9 +53,9 @@ public class CharactersScript : MonoBehaviour {
         }
 
         transform.LookAt(charcterTargets[counter].transform.position);
-        // pos is zero until line 131 first runs, so before the game starts the character only
-        // turns toward its waypoint.
-        charctercontroller.SimpleMove(pos);
+        // velocity stays zero until the game starts, so until then the character only turns toward
+        // its waypoint.
+        characterController.SimpleMove(velocity);
     }
 
  
