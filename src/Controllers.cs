@@ -12,7 +12,7 @@ public class Controllers : MonoBehaviour
         Left,
         Back
     };
-    public Controllers.CameraAngles cameraAngles;
+    public CameraAngles cameraAngles;
     VehicleCameraController vcc;
     public Camera uiCamera;
 
@@ -49,7 +49,7 @@ public class Controllers : MonoBehaviour
         // Created at runtime to play the looping weather sounds.
         weathersounds = gameObject.AddComponent<AudioSource>();
 
-        cameraAngles = Controllers.CameraAngles.Right;
+        cameraAngles = CameraAngles.Right;
         vcc = GetComponent<VehicleCameraController>();
         // The camera controller and the driving controls stay off until the tanker is full and the
         // filler panel is clicked.

@@ -9,7 +9,7 @@ public class WaterEffects : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// The offset grows without bound, so the texture needs Repeat wrap mode to keep scrolling.
-		this.GetComponent<Renderer> ().material.SetTextureOffset ("_MainTex",new Vector2(0,Time.time*speed));
+		GetComponent<Renderer> ().material.SetTextureOffset ("_MainTex",new Vector2(0,Time.time*speed));
 	}
 
 }
